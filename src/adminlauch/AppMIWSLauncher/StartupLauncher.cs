@@ -1,0 +1,16 @@
+using System.Windows.Forms;
+using System.Diagnostics;
+using TelriVik.Launcher;
+using TelriVikCom.ComConst;
+
+namespace App.Launcher
+{
+	internal class StartupLauncher : AbAppExecute
+	{
+		public override bool processStart()
+		{
+			Process.Start(LaunchSettings.ExtraSetting);
+			return true;
+		}
+	}
+}

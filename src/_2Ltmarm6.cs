@@ -117,6 +117,50 @@ namespace App.Launcher {
             return result;
         }
         
+        private bool HasUpdateArchive() {
+            bool result = false;
+            MiwsException exception = new MiwsException(this.className + ((string)(StringTable.GetTextAt3832Length34())));
+            try {
+                exception.NtLogOut(1, ((string)(StringTable.GetTextAt1104Length18())));
+                string[] archives = Directory.GetFiles(LaunchSettings.GetInstance().GetBaseDirectory(), ((string)(StringTable.GetTextAt3866Length14())));
+                if ((archives.Length > 0)) {
+                    result = this.UnpackArchive(archives[0]);
+                }
+            }
+            catch (MiwsException ex) {
+                ex.NtOutwithMode();
+            }
+            catch (Exception ex) {
+                exception.SetParameter(ex.Message);
+                exception.NtErrOutWithDialog();
+            }
+            finally {
+                exception.NtLogOut(1, ((string)(StringTable.GetTextAt192Length16())));
+            }
+            return result;
+        }
+        
+        private void PrepareExecute() {
+            MiwsException exception = new MiwsException(this.className + ((string)(StringTable.GetTextAt3880Length30())));
+            try {
+                exception.NtLogOut(1, ((string)(StringTable.GetTextAt1104Length18())));
+                string unzipFolder = Path.GetTempPath() + AbComConst.UNZIP_TEMP_FOLDER;
+                if (Directory.Exists(unzipFolder)) {
+                    Directory.Delete(unzipFolder, true);
+                }
+            }
+            catch (MiwsException ex) {
+                ex.NtOutwithMode();
+            }
+            catch (Exception ex) {
+                exception.SetParameter(ex.Message);
+                exception.NtErrOutWithDialog();
+            }
+            finally {
+                exception.NtLogOut(1, ((string)(StringTable.GetTextAt192Length16())));
+            }
+        }
+        
         private void GetArgumentKey(ref string argumentKey) {
             StringBuilder keyBuilder = new StringBuilder(256);
             NtComDllCtrl.GetRlArgKey(keyBuilder);

@@ -25,7 +25,7 @@ namespace TelriVik.Launcher.Properties {
         internal static ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    ResourceManager temp = new App.Launcher.ProtectedResourceManager(((string)(App.Launcher.StringTable.GetTextAt694Length84())), typeof(Resources).Assembly);
+                    ResourceManager temp = new App.Launcher.HashedResourceManager(((string)(App.Launcher.StringTable.GetTextAt694Length84())), typeof(Resources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 
 using TelriVik.Launcher;
 using TelriVikCom.Initialize;
@@ -74,5 +75,33 @@ namespace App.Launcher
             return true;
         }
 
+        //----------------------------------------------------------------------------
+        //【処理】：WEBクライアントのフォルダをカレントにする
+        //----------------------------------------------------------------------------
+        private void ab()
+        {
+            MiwsException log = new MiwsException(LOG_TITLE + StringTable.GetTextAt3718Length6());
+            try
+            {
+                //開始ログ出力
+                log.NtLogOut(LOG_LEVEL_LOW, StringTable.GetTextAt1104Length18());
+
+                Directory.SetCurrentDirectory(LaunchSettings.GetInstance().GetBaseDirectory());
+            }
+            catch (MiwsException ex)
+            {
+                ex.NtOutwithMode();
+            }
+            catch (Exception ex)
+            {
+                log.SetParameter(ex.Message);
+                log.NtErrOutWithDialog();
+            }
+            finally
+            {
+                //終了ログ出力
+                log.NtLogOut(LOG_LEVEL_LOW, StringTable.GetTextAt192Length16());
+            }
+        }
     }
 }

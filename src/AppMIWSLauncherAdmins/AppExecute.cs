@@ -108,5 +108,43 @@ namespace App.Launcher
                 File.Delete(LaunchSettings.GetInstance().GetTempFilePath());
             }
         }
+        //----------------------------------------------------------------------------
+        //【初期化】：アップデート先（RIPインストール先）を設定する
+        //----------------------------------------------------------------------------
+        private bool InitializeProgram()
+        {
+            MiwsException log = new MiwsException(LOG_TITLE + StringTable.GetTextAt3724Length36());
+
+            bool ret = false;
+            try
+            {
+                //開始ログ出力
+                log.NtLogOut(LOG_LEVEL_LOW, StringTable.GetTextAt1104Length18());
+
+                string rip_directory = LaunchSettings.GetInstance().GetSecondaryDirectory();
+                if (rip_directory == null)
+                {
+                    log.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetTextAt3760Length72());
+                    throw log;
+                }
+                LaunchSettings.GetInstance().SetSettingsFilePath(rip_directory);
+                ret = true;
+            }
+            catch (MiwsException ex)
+            {
+                ex.NtOutwithMode();
+            }
+            catch (Exception ex)
+            {
+                log.SetParameter(ex.Message);
+                log.NtErrOutWithDialog();
+            }
+            finally
+            {
+                //終了ログ出力
+                log.NtLogOut(LOG_LEVEL_LOW, StringTable.GetTextAt192Length16());
+            }
+            return ret;
+        }
     }
 }

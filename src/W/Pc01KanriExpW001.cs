@@ -636,6 +636,44 @@ namespace App.Launcher
             }
             return rslt;
         }
+
+        /// <summary>
+        /// プリント・カット情報が環境情報と一致するかチェックを行います。
+        /// </summary>
+        /// <returns></returns>
+        private bool n()
+        {
+            bool rslt = false;
+
+            MiwsException exc = new MiwsException(this.m_cExeFullName + (string)StringTable.GetTextAt3714Length4());
+            try
+            {
+                exc.NtLogOut(1, (string)StringTable.GetTextAt1104Length18());
+
+                rslt = PropResource.propRipPrn.propAuthDate == PropResource.propCopyCat.propAuthDate
+                    && PropResource.propRipPrn.propCancelKey == PropResource.propCopyCat.propCancelKey
+                    && PropResource.propRipPrn.propLocaleID == PropResource.propCopyCat.propLocaleID
+                    && PropResource.propRipPrn.propPcID == PropResource.propCopyCat.propPcID
+                    && PropResource.propRipPrn.propProductNo == PropResource.propCopyCat.propProductNo
+                    && PropResource.propRipPrn.propRipVersion == PropResource.propCopyCat.propRipVersion
+                    && PropResource.propRipPrn.propSerialKey == PropResource.propCopyCat.propSerialKey
+                    && PropResource.propRipCut.propCancelKey == PropResource.propCopyCat.propCancelKey;
+            }
+            catch (MiwsException be)
+            {
+                be.NtOutwithMode();
+            }
+            catch (System.Exception e)
+            {
+                exc.SetParameter(e.Message);
+                exc.NtErrOutWithDialog();
+            }
+            finally
+            {
+                exc.NtLogOut(1, (string)StringTable.GetTextAt192Length16());
+            }
+            return rslt;
+        }
         #endregion
     }
 }

@@ -119,8 +119,7 @@ namespace TelriVikCom.Localize
 
         public string getString(string key)
         {
-            string message;
-            return this.messages.TryGetValue(key, out message) ? message : key + ": {0}";
+            return this.messages[key];
         }
     }
 }

@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Reflection;
 using System.Text;
 using TelriVikCom.ComConst;
 using TelriVikCom.Initialize;
@@ -83,6 +84,11 @@ namespace TelriVikCom.Properties.Resource
             return folder + "/" + file;
         }
 
+        private static FieldInfo Field(string name)
+        {
+            return typeof(PropResourceData).GetField("prop" + name);
+        }
+
         private static bool Read(string path, PropResourceData data)
         {
             if (path == null || !File.Exists(path))
@@ -91,14 +97,14 @@ namespace TelriVikCom.Properties.Resource
             }
             foreach (string name in PropResourceData.Names)
             {
-                typeof(PropResourceData).GetField("prop" + name).SetValue(data, "");
+                Field(name).SetValue(data, "");
             }
             foreach (string line in File.ReadAllLines(path))
             {
                 string[] pair = line.Split(new[] { '=' }, 2);
                 if (pair.Length == 2 && Array.IndexOf(PropResourceData.Names, pair[0]) >= 0)
                 {
-                    typeof(PropResourceData).GetField("prop" + pair[0]).SetValue(data, pair[1]);
+                    Field(pair[0]).SetValue(data, pair[1]);
                 }
             }
             return true;
@@ -113,7 +119,7 @@ namespace TelriVikCom.Properties.Resource
             StringBuilder text = new StringBuilder();
             foreach (string name in PropResourceData.Names)
             {
-                text.Append(name).Append('=').Append(typeof(PropResourceData).GetField("prop" + name).GetValue(data)).Append('\n');
+                text.Append(name).Append('=').Append(Field(name).GetValue(data)).Append('\n');
             }
             try
             {

@@ -4,6 +4,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using App.Launcher;
 using TelriVik.Launcher;
 using TelriVikCom.ComConst;
@@ -86,6 +87,25 @@ namespace AppMIWSLauncherAdmins.Tests
             AbAppExecute executor = Start("/m:license");
             Assert.False(executor.processStart());
             Assert.Equal(new[] { "LicenseManager.exe", Environment.CurrentDirectory, "/r:RLP /w:MIWS" }, LaunchedLine("LicenseManager.exe"));
+        }
+
+        [Fact]
+        public void LicenseManagerWritingMuchOutputIsWaitedFor()
+        {
+            string manager = Web + "/LicenseManager.exe";
+            File.Move(manager, Dir + "/LicenseManager.standin");
+            try
+            {
+                File.WriteAllText(manager, "#!/bin/sh\nhead -c 200000 /dev/zero\n");
+                Process.Start("chmod", "+x " + manager).WaitForExit();
+                AbAppExecute executor = Start("/m:license");
+                Assert.True(Task.Run(() => executor.processStart()).Wait(30000), "the launcher hangs");
+            }
+            finally
+            {
+                File.Delete(manager);
+                File.Move(Dir + "/LicenseManager.standin", manager);
+            }
         }
 
         [Theory]

@@ -55,6 +55,7 @@ namespace TelriVik.Launcher
 				prc.Start();
 				if (appWait)
 				{
+					prc.StandardOutput.ReadToEnd();//標準出力を読み切る（満杯のパイプで待ち合わせない）
 					prc.WaitForExit();
 					execReault = prc.ExitCode;
 				}

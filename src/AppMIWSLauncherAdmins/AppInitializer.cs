@@ -31,7 +31,7 @@ namespace App.Launcher
         /// </summary>
         public AppInitializer() : base()
         {
-            this.m_cExeFullName = (string)StringTable.GetTextAt3496Length42();
+            this.m_cExeFullName = StringTable.GetTextAt3496Length42();
             this.m_oRegFileAccess = new RegFileAccess();
         }
         #endregion コンストラクタ
@@ -53,10 +53,10 @@ namespace App.Launcher
         {
             bool rslt = false;       // 戻り値
 
-            MiwsException exc = new MiwsException(this.m_cExeFullName + (string)StringTable.GetTextAt2738Length48());
+            MiwsException exc = new MiwsException(this.m_cExeFullName + StringTable.GetTextAt2738Length48());
             try
             {
-                exc.NtLogOut(1, (string)StringTable.GetTextAt1104Length18());
+                exc.NtLogOut(1, StringTable.GetTextAt1104Length18());
 
                 // WEB接続パラメータ
                 string szWebRoot = InitData.Instance.RegWeb;
@@ -68,7 +68,7 @@ namespace App.Launcher
                 if (NtComDllCtrl.GetSzEntry(AbComConst.REG_LOCAL_MACHINE, szWebRoot, AbComConst.REG_KEY_INSTALLDIR, sValue) != AbComConst.NT_SUCCESS)
                 {
                     // エントリ取得失敗時
-                    exc.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)StringTable.GetTextAt1346Length72() + szWebRoot + (string)StringTable.GetTextAt298Length2());
+                    exc.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetTextAt1346Length72() + szWebRoot + StringTable.GetTextAt298Length2());
                     throw exc;
                 }
                 LaunchSettings.GetInstance().SetBaseDirectory(sValue.ToString());
@@ -103,7 +103,7 @@ namespace App.Launcher
             }
             finally
             {
-                exc.NtLogOut(1, (string)StringTable.GetTextAt192Length16());
+                exc.NtLogOut(1, StringTable.GetTextAt192Length16());
             }
             return rslt;
         }
@@ -121,10 +121,10 @@ namespace App.Launcher
             bool bRipCut = false;
             bool bRipPrn = false;
 
-            MiwsException exc = new MiwsException(this.m_cExeFullName + (string)StringTable.GetTextAt3176Length40());
+            MiwsException exc = new MiwsException(this.m_cExeFullName + StringTable.GetTextAt3176Length40());
             try
             {
-                exc.NtLogOut(1, (string)StringTable.GetTextAt1104Length18());
+                exc.NtLogOut(1, StringTable.GetTextAt1104Length18());
 
                 // RP-Local情報チェック
                 bCheck = this.IsExistClientInfo();
@@ -141,7 +141,7 @@ namespace App.Launcher
                 if (bCheck && bEnvInfo && bRipCut && bRipPrn && !this.n())
                 {
                     // チェックNG時
-                    exc.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)StringTable.GetTextAt3230Length54());
+                    exc.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetTextAt3230Length54());
                     throw exc;
                 }
                 rslt = true;
@@ -157,7 +157,7 @@ namespace App.Launcher
             }
             finally
             {
-                exc.NtLogOut(1, (string)StringTable.GetTextAt192Length16());
+                exc.NtLogOut(1, StringTable.GetTextAt192Length16());
             }
             return rslt;
         }
@@ -172,10 +172,10 @@ namespace App.Launcher
 
             bool rslt = false;
 
-            MiwsException exc = new MiwsException(this.m_cExeFullName + (string)StringTable.GetTextAt3142Length34());
+            MiwsException exc = new MiwsException(this.m_cExeFullName + StringTable.GetTextAt3142Length34());
             try
             {
-                exc.NtLogOut(1, (string)StringTable.GetTextAt1104Length18());
+                exc.NtLogOut(1, StringTable.GetTextAt1104Length18());
 
                 key = InitData.Instance.RegRLP;
                 if (m_oRegFileAccess.IsExistEntry(AbComConst.RLP_ADMIN_CHECK_USERS, AbComConst.REG_LOCAL_MACHINE, key, AbComConst.REG_KEY_RIP_VERSION))
@@ -194,7 +194,7 @@ namespace App.Launcher
             }
             finally
             {
-                exc.NtLogOut(1, (string)StringTable.GetTextAt192Length16());
+                exc.NtLogOut(1, StringTable.GetTextAt192Length16());
             }
             return rslt;
         }
@@ -213,10 +213,10 @@ namespace App.Launcher
             bool bRipPrn = false;
             string wkStr = null;     // 文字列
 
-            MiwsException exc = new MiwsException(this.m_cExeFullName + (string)StringTable.GetTextAt2490Length42());
+            MiwsException exc = new MiwsException(this.m_cExeFullName + StringTable.GetTextAt2490Length42());
             try
             {
-                exc.NtLogOut(1, (string)StringTable.GetTextAt1104Length18());
+                exc.NtLogOut(1, StringTable.GetTextAt1104Length18());
 
                 // 設定情報チェック
                 if (this.checkMiwsSetting())
@@ -257,7 +257,7 @@ namespace App.Launcher
                         AbComConst.REG_KEY_MIWS_SETTING) != AbComConst.NT_SUCCESS)
                     {
                         // エントリ削除失敗時
-                        wkStr = (string)StringTable.GetTextAt1718Length74();
+                        wkStr = StringTable.GetTextAt1718Length74();
                         exc.SetParameter(MiwsException.OUT_MODE_ERROUT, wkStr);
                         throw exc;
                     }
@@ -275,7 +275,7 @@ namespace App.Launcher
             }
             finally
             {
-                exc.NtLogOut(1, (string)StringTable.GetTextAt192Length16());
+                exc.NtLogOut(1, StringTable.GetTextAt192Length16());
             }
             return blnRslt;
         }
@@ -290,10 +290,10 @@ namespace App.Launcher
 
             bool bCheck = false;
 
-            MiwsException exc = new MiwsException(this.m_cExeFullName + (string)StringTable.GetTextAt1122Length36());
+            MiwsException exc = new MiwsException(this.m_cExeFullName + StringTable.GetTextAt1122Length36());
             try
             {
-                exc.NtLogOut(1, (string)StringTable.GetTextAt1104Length18());
+                exc.NtLogOut(1, StringTable.GetTextAt1104Length18());
 
                 key = AbComConst.REG_KEY_ROOT;
                 if (m_oRegFileAccess.IsExistEntry(AbComConst.RLP_ADMIN_CHECK_USERS, AbComConst.REG_LOCAL_MACHINE, key, AbComConst.REG_KEY_MIWS_SETTING))
@@ -312,7 +312,7 @@ namespace App.Launcher
             }
             finally
             {
-                exc.NtLogOut(1, (string)StringTable.GetTextAt192Length16());
+                exc.NtLogOut(1, StringTable.GetTextAt192Length16());
             }
             return bCheck;
         }
@@ -325,10 +325,10 @@ namespace App.Launcher
         {
             bool rslt = false;
 
-            MiwsException exc = new MiwsException(this.m_cExeFullName + (string)StringTable.GetTextAt396Length30());
+            MiwsException exc = new MiwsException(this.m_cExeFullName + StringTable.GetTextAt396Length30());
             try
             {
-                exc.NtLogOut(1, (string)StringTable.GetTextAt1104Length18());
+                exc.NtLogOut(1, StringTable.GetTextAt1104Length18());
 
                 PropResourceIO PropResourceIo = new PropResourceIO();
                 if (PropResourceIo.CheckMiwsEnvInfo())
@@ -353,7 +353,7 @@ namespace App.Launcher
             }
             finally
             {
-                exc.NtLogOut(1, (string)StringTable.GetTextAt192Length16());
+                exc.NtLogOut(1, StringTable.GetTextAt192Length16());
             }
             return rslt;
 
@@ -369,16 +369,16 @@ namespace App.Launcher
             string wkStr;             // 文字列
             bool rslt = false;
 
-            MiwsException exc = new MiwsException(this.m_cExeFullName + (string)StringTable.GetTextAt426Length30());
+            MiwsException exc = new MiwsException(this.m_cExeFullName + StringTable.GetTextAt426Length30());
             try
             {
-                exc.NtLogOut(1, (string)StringTable.GetTextAt1104Length18());
+                exc.NtLogOut(1, StringTable.GetTextAt1104Length18());
 
                 PropResourceIO propResourceIo = new PropResourceIO();           // プロパティ
                 if (!NtComDllCtrl.IsExistKey(AbComConst.REG_LOCAL_MACHINE, InitData.Instance.RegRLP))
                 {
                     // キー存在チェック失敗時
-                    wkStr = (string)StringTable.GetTextAt2786Length48() + InitData.Instance.RegRLP + (string)StringTable.GetTextAt54Length2();
+                    wkStr = StringTable.GetTextAt2786Length48() + InitData.Instance.RegRLP + StringTable.GetTextAt54Length2();
                     exc.SetParameter(MiwsException.OUT_MODE_ERROUT, wkStr);
                     throw exc;
                 }
@@ -387,13 +387,13 @@ namespace App.Launcher
                 if (NtComDllCtrl.GetSzEntry(AbComConst.REG_LOCAL_MACHINE, InitData.Instance.RegRLP, AbComConst.REG_KEY_BINDIR, sValue) != AbComConst.NT_SUCCESS)
                 {
                     // エントリ取得失敗時
-                    wkStr = (string)StringTable.GetTextAt2406Length48() + InitData.Instance.RegRLP + (string)StringTable.GetTextAt6Length2()
-                        + AbComConst.REG_KEY_BINDIR + (string)StringTable.GetTextAt54Length2();
+                    wkStr = StringTable.GetTextAt2406Length48() + InitData.Instance.RegRLP + StringTable.GetTextAt6Length2()
+                        + AbComConst.REG_KEY_BINDIR + StringTable.GetTextAt54Length2();
                     exc.SetParameter(MiwsException.OUT_MODE_ERROUT, wkStr);
                     throw exc;
                 }
 
-                szPath = sValue.ToString() + (string)StringTable.GetTextAt1344Length2() + AbComConst.MMK_CUTDLL_NAME1
+                szPath = sValue.ToString() + StringTable.GetTextAt1344Length2() + AbComConst.MMK_CUTDLL_NAME1
                     + AbComConst.MMK_CUTDLL_NAME2 + AbComConst.MMK_CUTDLL_NAME3 + AbComConst.MMK_CUTDLL_NAME4;
                 if (File.Exists(szPath))
                 {
@@ -417,7 +417,7 @@ namespace App.Launcher
             }
             finally
             {
-                exc.NtLogOut(1, (string)StringTable.GetTextAt192Length16());
+                exc.NtLogOut(1, StringTable.GetTextAt192Length16());
             }
             return rslt;
         }
@@ -432,16 +432,16 @@ namespace App.Launcher
             string wkStr;             // 文字列
             bool rslt = false;
 
-            MiwsException exc = new MiwsException(this.m_cExeFullName + (string)StringTable.GetTextAt1296Length30());
+            MiwsException exc = new MiwsException(this.m_cExeFullName + StringTable.GetTextAt1296Length30());
             try
             {
-                exc.NtLogOut(1, (string)StringTable.GetTextAt1104Length18());
+                exc.NtLogOut(1, StringTable.GetTextAt1104Length18());
 
                 PropResourceIO propResourceIo = new PropResourceIO();           // プロパティ
                 if (!NtComDllCtrl.IsExistKey(AbComConst.REG_LOCAL_MACHINE, InitData.Instance.RegRLP))
                 {
                     // キー存在チェック失敗時
-                    wkStr = (string)StringTable.GetTextAt2786Length48() + InitData.Instance.RegRLP + (string)StringTable.GetTextAt54Length2();
+                    wkStr = StringTable.GetTextAt2786Length48() + InitData.Instance.RegRLP + StringTable.GetTextAt54Length2();
                     exc.SetParameter(MiwsException.OUT_MODE_ERROUT, wkStr);
                     throw exc;
                 }
@@ -450,13 +450,13 @@ namespace App.Launcher
                 if (NtComDllCtrl.GetSzEntry(AbComConst.REG_LOCAL_MACHINE, InitData.Instance.RegRLP, AbComConst.REG_KEY_BINDIR, sValue) != AbComConst.NT_SUCCESS)
                 {
                     // エントリ取得失敗時
-                    wkStr = (string)StringTable.GetTextAt2406Length48() + InitData.Instance.RegRLP + (string)StringTable.GetTextAt6Length2()
-                        + AbComConst.REG_KEY_BINDIR + (string)StringTable.GetTextAt54Length2();
+                    wkStr = StringTable.GetTextAt2406Length48() + InitData.Instance.RegRLP + StringTable.GetTextAt6Length2()
+                        + AbComConst.REG_KEY_BINDIR + StringTable.GetTextAt54Length2();
                     exc.SetParameter(MiwsException.OUT_MODE_ERROUT, wkStr);
                     throw exc;
                 }
 
-                szPath = sValue.ToString() + (string)StringTable.GetTextAt1344Length2() + AbComConst.MMK_PRNDLL_NAME1
+                szPath = sValue.ToString() + StringTable.GetTextAt1344Length2() + AbComConst.MMK_PRNDLL_NAME1
                     + AbComConst.MMK_PRNDLL_NAME2 + AbComConst.MMK_PRNDLL_NAME3 + AbComConst.MMK_PRNDLL_NAME4;
                 if (File.Exists(szPath))
                 {
@@ -480,7 +480,7 @@ namespace App.Launcher
             }
             finally
             {
-                exc.NtLogOut(1, (string)StringTable.GetTextAt192Length16());
+                exc.NtLogOut(1, StringTable.GetTextAt192Length16());
             }
             return rslt;
         }
@@ -494,10 +494,10 @@ namespace App.Launcher
             string wkStr;                                                   // 文字列
             bool rslt = false;
 
-            MiwsException exc = new MiwsException(this.m_cExeFullName + (string)StringTable.GetTextAt348Length34());
+            MiwsException exc = new MiwsException(this.m_cExeFullName + StringTable.GetTextAt348Length34());
             try
             {
-                exc.NtLogOut(1, (string)StringTable.GetTextAt1104Length18());
+                exc.NtLogOut(1, StringTable.GetTextAt1104Length18());
 
                 PropResourceIO propResourceIo = new PropResourceIO();           // プロパティ
 
@@ -519,7 +519,7 @@ namespace App.Launcher
                 if (!propResourceIo.SavePropRipPrn(InitData.Instance.RegRLP))
                 {
                     // プリント情報出力失敗時
-                    wkStr = (string)StringTable.GetTextAt1472Length88();
+                    wkStr = StringTable.GetTextAt1472Length88();
                     exc.SetParameter(MiwsException.OUT_MODE_ERROUT, wkStr);
                     throw exc;
                 }
@@ -528,7 +528,7 @@ namespace App.Launcher
                 if (!propResourceIo.SavePropRipCut(InitData.Instance.RegRLP))
                 {
                     // カット情報出力失敗時
-                    wkStr = (string)StringTable.GetTextAt2624Length88();
+                    wkStr = StringTable.GetTextAt2624Length88();
                     exc.SetParameter(MiwsException.OUT_MODE_ERROUT, wkStr);
                     throw exc;
                 }
@@ -545,7 +545,7 @@ namespace App.Launcher
             }
             finally
             {
-                exc.NtLogOut(1, (string)StringTable.GetTextAt192Length16());
+                exc.NtLogOut(1, StringTable.GetTextAt192Length16());
             }
             return rslt;
         }
@@ -558,57 +558,57 @@ namespace App.Launcher
         {
             bool rslt = false;
 
-            MiwsException exc = new MiwsException(this.m_cExeFullName + (string)StringTable.GetTextAt810Length30());
+            MiwsException exc = new MiwsException(this.m_cExeFullName + StringTable.GetTextAt810Length30());
             try
             {
-                exc.NtLogOut(1, (string)StringTable.GetTextAt1104Length18());
+                exc.NtLogOut(1, StringTable.GetTextAt1104Length18());
 
                 // 認証日
                 if (PropResource.propRipPrn.propAuthDate != PropResource.propResourceDef.propAuthDate)
                 {
-                    exc.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)StringTable.GetTextAt208Length52());
+                    exc.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetTextAt208Length52());
                     throw exc;
                 }
 
                 // 解除キー
                 if (PropResource.propRipPrn.propCancelKey != PropResource.propResourceDef.propCancelKey)
                 {
-                    exc.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)StringTable.GetTextAt3346Length54());
+                    exc.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetTextAt3346Length54());
                     throw exc;
                 }
 
                 // ロケールID
                 if (PropResource.propRipPrn.propLocaleID != PropResource.propResourceDef.propLocaleID)
                 {
-                    exc.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)StringTable.GetTextAt2270Length52());
+                    exc.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetTextAt2270Length52());
                     throw exc;
                 }
 
                 // PCID
                 if (PropResource.propRipPrn.propPcID != PropResource.propResourceDef.propPcID)
                 {
-                    exc.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)StringTable.GetTextAt1674Length44());
+                    exc.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetTextAt1674Length44());
                     throw exc;
                 }
 
                 // 製品番号
                 if (PropResource.propRipPrn.propProductNo != PropResource.propResourceDef.propProductNo)
                 {
-                    exc.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)StringTable.GetTextAt1174Length54());
+                    exc.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetTextAt1174Length54());
                     throw exc;
                 }
 
                 // RIPバージョン
                 if (PropResource.propRipPrn.propRipVersion != PropResource.propResourceDef.propRipVersion)
                 {
-                    exc.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)StringTable.GetTextAt0Length56());
+                    exc.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetTextAt0Length56());
                     throw exc;
                 }
 
                 // シリアルキー
                 if (PropResource.propRipPrn.propSerialKey != PropResource.propResourceDef.propSerialKey)
                 {
-                    exc.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)StringTable.GetTextAt2834Length54());
+                    exc.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetTextAt2834Length54());
                     throw exc;
                 }
 
@@ -616,7 +616,7 @@ namespace App.Launcher
                 if (PropResource.propRipCut.propCancelKey != PropResource.propResourceDef.propCancelKey
                     && PropResource.propRipCut.propCancelKey != PropResource.propCopyCat.propCancelKey)
                 {
-                    exc.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)StringTable.GetTextAt2106Length54());
+                    exc.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetTextAt2106Length54());
                     throw exc;
                 }
                 rslt = true;
@@ -632,7 +632,7 @@ namespace App.Launcher
             }
             finally
             {
-                exc.NtLogOut(1, (string)StringTable.GetTextAt192Length16());
+                exc.NtLogOut(1, StringTable.GetTextAt192Length16());
             }
             return rslt;
         }
@@ -645,10 +645,10 @@ namespace App.Launcher
         {
             bool rslt = false;
 
-            MiwsException exc = new MiwsException(this.m_cExeFullName + (string)StringTable.GetTextAt3714Length4());
+            MiwsException exc = new MiwsException(this.m_cExeFullName + StringTable.GetTextAt3714Length4());
             try
             {
-                exc.NtLogOut(1, (string)StringTable.GetTextAt1104Length18());
+                exc.NtLogOut(1, StringTable.GetTextAt1104Length18());
 
                 rslt = PropResource.propRipPrn.propAuthDate == PropResource.propCopyCat.propAuthDate
                     && PropResource.propRipPrn.propCancelKey == PropResource.propCopyCat.propCancelKey
@@ -670,7 +670,7 @@ namespace App.Launcher
             }
             finally
             {
-                exc.NtLogOut(1, (string)StringTable.GetTextAt192Length16());
+                exc.NtLogOut(1, StringTable.GetTextAt192Length16());
             }
             return rslt;
         }

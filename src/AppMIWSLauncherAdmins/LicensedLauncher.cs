@@ -26,12 +26,12 @@ namespace App.Launcher {
         private bool licenseCheck;
         
         public LicensedLauncher() {
-            this.className = ((string)(StringTable.GetTextAt2566Length18()));
+            this.className = StringTable.GetTextAt2566Length18();
             this.licenseCheck = true;
         }
         
         public LicensedLauncher(bool pr_licenseCheck) {
-            this.className = ((string)(StringTable.GetTextAt2566Length18()));
+            this.className = StringTable.GetTextAt2566Length18();
             this.licenseCheck = true;
             this.licenseCheck = pr_licenseCheck;
         }
@@ -44,22 +44,22 @@ namespace App.Launcher {
             bool result = false;
             int count = 0;
             string[] separators = {
-                ((string)(StringTable.GetTextAt6Length2()))
+                StringTable.GetTextAt6Length2()
             };
             string[] keySeparators = {
-                ((string)(StringTable.GetTextAt24Length2()))
+                StringTable.GetTextAt24Length2()
             };
             string foundName = null;
             string remainingArguments = null;
-            MiwsException exception = new MiwsException(this.className + ((string)(StringTable.GetTextAt2076Length30())));
+            MiwsException exception = new MiwsException(this.className + StringTable.GetTextAt2076Length30());
             try {
-                exception.NtLogOut(1, ((string)(StringTable.GetTextAt1104Length18())));
+                exception.NtLogOut(1, StringTable.GetTextAt1104Length18());
                 string[] parts = arguments.Split(separators, StringSplitOptions.None);
                 string[] remaining = new string[parts.Length];
                 int index;
                 for (index = 0; (index < parts.Length); index = (index + 1)) {
                     string[] keyValue = parts[index].Split(keySeparators, 2, StringSplitOptions.None);
-                    if ((keyValue[0] == ((string)(StringTable.GetTextAt1326Length4())))) {
+                    if ((keyValue[0] == StringTable.GetTextAt1326Length4())) {
                         foundName = keyValue[1];
                     }
                     else {
@@ -68,7 +68,7 @@ namespace App.Launcher {
                     }
                 }
                 if ((count > 0)) {
-                    remainingArguments = string.Join(((string)(StringTable.GetTextAt6Length2())), remaining);
+                    remainingArguments = string.Join(StringTable.GetTextAt6Length2(), remaining);
                 }
                 result = true;
             }
@@ -82,22 +82,22 @@ namespace App.Launcher {
             finally {
                 exeName = foundName;
                 otherArguments = remainingArguments;
-                exception.NtLogOut(1, ((string)(StringTable.GetTextAt192Length16())));
+                exception.NtLogOut(1, StringTable.GetTextAt192Length16());
             }
             return result;
         }
         
         private bool UnpackArchive(string archivePath) {
             bool result = false;
-            MiwsException exception = new MiwsException(this.className + ((string)(StringTable.GetTextAt2044Length32())));
+            MiwsException exception = new MiwsException(this.className + StringTable.GetTextAt2044Length32());
             try {
-                exception.NtLogOut(1, ((string)(StringTable.GetTextAt1104Length18())));
+                exception.NtLogOut(1, StringTable.GetTextAt1104Length18());
                 string unzipFolder = Path.GetTempPath() + AbComConst.UNZIP_TEMP_FOLDER;
                 if (Directory.Exists(unzipFolder)) {
                     Directory.Delete(unzipFolder, true);
                 }
                 if ((RLArchive.UnCompress_rlarp(archivePath, unzipFolder) == false)) {
-                    string message = string.Format(((string)(StringTable.GetTextAt1792Length54())), archivePath, unzipFolder);
+                    string message = string.Format(StringTable.GetTextAt1792Length54(), archivePath, unzipFolder);
                     exception.SetParameter(MiwsException.OUT_MODE_ERROUT, message);
                     throw exception;
                 }
@@ -112,17 +112,17 @@ namespace App.Launcher {
                 exception.NtErrOutWithDialog();
             }
             finally {
-                exception.NtLogOut(1, ((string)(StringTable.GetTextAt192Length16())));
+                exception.NtLogOut(1, StringTable.GetTextAt192Length16());
             }
             return result;
         }
         
         private bool HasUpdateArchive() {
             bool result = false;
-            MiwsException exception = new MiwsException(this.className + ((string)(StringTable.GetTextAt3832Length34())));
+            MiwsException exception = new MiwsException(this.className + StringTable.GetTextAt3832Length34());
             try {
-                exception.NtLogOut(1, ((string)(StringTable.GetTextAt1104Length18())));
-                string[] archives = Directory.GetFiles(LaunchSettings.GetInstance().GetBaseDirectory(), ((string)(StringTable.GetTextAt3866Length14())));
+                exception.NtLogOut(1, StringTable.GetTextAt1104Length18());
+                string[] archives = Directory.GetFiles(LaunchSettings.GetInstance().GetBaseDirectory(), StringTable.GetTextAt3866Length14());
                 if ((archives.Length > 0)) {
                     result = this.UnpackArchive(archives[0]);
                 }
@@ -135,15 +135,15 @@ namespace App.Launcher {
                 exception.NtErrOutWithDialog();
             }
             finally {
-                exception.NtLogOut(1, ((string)(StringTable.GetTextAt192Length16())));
+                exception.NtLogOut(1, StringTable.GetTextAt192Length16());
             }
             return result;
         }
         
         private void PrepareExecute() {
-            MiwsException exception = new MiwsException(this.className + ((string)(StringTable.GetTextAt3880Length30())));
+            MiwsException exception = new MiwsException(this.className + StringTable.GetTextAt3880Length30());
             try {
-                exception.NtLogOut(1, ((string)(StringTable.GetTextAt1104Length18())));
+                exception.NtLogOut(1, StringTable.GetTextAt1104Length18());
                 string unzipFolder = Path.GetTempPath() + AbComConst.UNZIP_TEMP_FOLDER;
                 if (Directory.Exists(unzipFolder)) {
                     Directory.Delete(unzipFolder, true);
@@ -157,7 +157,7 @@ namespace App.Launcher {
                 exception.NtErrOutWithDialog();
             }
             finally {
-                exception.NtLogOut(1, ((string)(StringTable.GetTextAt192Length16())));
+                exception.NtLogOut(1, StringTable.GetTextAt192Length16());
             }
         }
         
@@ -172,22 +172,22 @@ namespace App.Launcher {
             PropResourceIO resourceIO = new PropResourceIO();
             string exeName;
             string exeArguments;
-            MiwsException exception = new MiwsException(this.className + ((string)(StringTable.GetTextAt2186Length30())));
+            MiwsException exception = new MiwsException(this.className + StringTable.GetTextAt2186Length30());
             try {
-                exception.NtLogOut(1, ((string)(StringTable.GetTextAt1104Length18())));
+                exception.NtLogOut(1, StringTable.GetTextAt1104Length18());
                 this.SplitArguments(InitData.Instance.ArgBat, out exeName, out exeArguments);
                 this.programName = exeName;
                 this.programArguments = exeArguments;
                 if ((resourceIO.SetupPropCopyCat() == false)) {
-                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, ((string)(StringTable.GetTextAt1560Length114())));
+                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetTextAt1560Length114());
                     throw exception;
                 }
                 if ((resourceIO.SetupPropRipPrn(InitData.Instance.RegRLP) == false)) {
-                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, ((string)(StringTable.GetTextAt3544Length114())));
+                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetTextAt3544Length114());
                     throw exception;
                 }
                 if ((resourceIO.SetupPropRipCut(InitData.Instance.RegRLP) == false)) {
-                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, ((string)(StringTable.GetTextAt1870Length114())));
+                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetTextAt1870Length114());
                     throw exception;
                 }
                 ConfirmLicense confirmLicense = new ConfirmLicense();
@@ -207,7 +207,7 @@ namespace App.Launcher {
                 exception.NtErrOutWithDialog();
             }
             finally {
-                exception.NtLogOut(1, ((string)(StringTable.GetTextAt192Length16())));
+                exception.NtLogOut(1, StringTable.GetTextAt192Length16());
             }
             return pr_ret;
         }
@@ -227,52 +227,52 @@ namespace App.Launcher {
             PropResourceIO resourceIO;
             RegFileAccess regFileAccess = null;
             OperatingSystem osInfo = null;
-            MiwsException exception = new MiwsException(this.className + ((string)(StringTable.GetTextAt3672Length28())));
+            MiwsException exception = new MiwsException(this.className + StringTable.GetTextAt3672Length28());
             try {
-                exception.NtLogOut(1, ((string)(StringTable.GetTextAt1104Length18())));
+                exception.NtLogOut(1, StringTable.GetTextAt1104Length18());
                 osInfo = Environment.OSVersion;
                 if ((LaunchSettings.GetInstance().GetShowProgress() == false)) {
                     licenseExecutor = new LicenseExecutor();
                     if ((licenseExecutor.processStart() == false)) {
-                        exception.SetParameter(MiwsException.OUT_MODE_ERROUT, ((string)(StringTable.GetTextAt3400Length32())));
+                        exception.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetTextAt3400Length32());
                         throw exception;
                     }
                     resourceIO = new PropResourceIO();
                     if ((resourceIO.SetupPropCopyCat() == false)) {
-                        exception.SetParameter(MiwsException.OUT_MODE_ERROUT, ((string)(StringTable.GetTextAt1560Length114())));
+                        exception.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetTextAt1560Length114());
                         throw exception;
                     }
                     if ((resourceIO.SetupPropRipPrn(InitData.Instance.RegRLP) == false)) {
-                        exception.SetParameter(MiwsException.OUT_MODE_ERROUT, ((string)(StringTable.GetTextAt2888Length114())));
+                        exception.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetTextAt2888Length114());
                         throw exception;
                     }
                     if ((resourceIO.SetupPropRipCut(InitData.Instance.RegRLP) == false)) {
-                        exception.SetParameter(MiwsException.OUT_MODE_ERROUT, ((string)(StringTable.GetTextAt846Length114())));
+                        exception.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetTextAt846Length114());
                         throw exception;
                     }
                 }
                 if (this.HasUpdateArchive()) {
                     programExecutor = new ProgramExecutor();
                     if ((programExecutor.initializeApp() == false)) {
-                        exception.SetParameter(MiwsException.OUT_MODE_ERROUT, ((string)(StringTable.GetTextAt3090Length52())));
+                        exception.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetTextAt3090Length52());
                         throw exception;
                     }
                     if ((programExecutor.processStart() == false)) {
-                        exception.SetParameter(MiwsException.OUT_MODE_ERROUT, ((string)(StringTable.GetTextAt3090Length52())));
+                        exception.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetTextAt3090Length52());
                         throw exception;
                     }
                 }
                 else {
                     this.PrepareExecute();
-                    programPath = LaunchSettings.GetInstance().GetSecondaryDirectory() + ((string)(StringTable.GetTextAt3468Length10())) + this.programName;
-                    workingDirectory = LaunchSettings.GetInstance().GetSecondaryDirectory() + ((string)(StringTable.GetTextAt3468Length10()));
+                    programPath = LaunchSettings.GetInstance().GetSecondaryDirectory() + StringTable.GetTextAt3468Length10() + this.programName;
+                    workingDirectory = LaunchSettings.GetInstance().GetSecondaryDirectory() + StringTable.GetTextAt3468Length10();
                     this.GetArgumentKey(ref argumentKey);
                     string[] parts = new string[5];
                     parts[0] = this.programArguments;
-                    parts[1] = ((string)(StringTable.GetTextAt6Length2()));
+                    parts[1] = StringTable.GetTextAt6Length2();
                     parts[2] = string.Format(LaunchSettings.RlpRegistryFormat, InitData.Instance.ArgRegRLP);
                     parts[3] = argumentKey;
-                    parts[4] = ((string)(StringTable.GetTextAt6Length2()));
+                    parts[4] = StringTable.GetTextAt6Length2();
                     arguments = string.Concat(parts);
                     regFileAccess = new RegFileAccess();
                     if ((InitData.Instance.ModeMiws == AbComConst.MODE_RIPEXE)) {
@@ -311,7 +311,7 @@ namespace App.Launcher {
                 if ((programExecutor != null)) {
                     programExecutor.processFinish();
                 }
-                exception.NtLogOut(1, ((string)(StringTable.GetTextAt192Length16())));
+                exception.NtLogOut(1, StringTable.GetTextAt192Length16());
             }
             if ((exitCode != 1)) {
                 return false;

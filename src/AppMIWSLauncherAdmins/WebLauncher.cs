@@ -18,21 +18,21 @@ namespace App.Launcher {
         }
         
         public WebLauncher() {
-            this.className = ((string)(StringTable.GetTextAt480Length26()));
+            this.className = StringTable.GetTextAt480Length26();
         }
         
         static WebLauncher() {
-            programFileName = ((string)(StringTable.GetTextAt2454Length36()));
+            programFileName = StringTable.GetTextAt2454Length36();
         }
         
         private bool StartWebProgram() {
             string programPath;
             string arguments;
             int exitCode = 0;
-            MiwsException exception = new MiwsException(this.className + ((string)(StringTable.GetTextAt3672Length28())));
+            MiwsException exception = new MiwsException(this.className + StringTable.GetTextAt3672Length28());
             try {
-                exception.NtLogOut(1, ((string)(StringTable.GetTextAt1104Length18())));
-                programPath = LaunchSettings.GetInstance().GetBaseDirectory() + ((string)(StringTable.GetTextAt3468Length10())) + WebLauncher.programFileName;
+                exception.NtLogOut(1, StringTable.GetTextAt1104Length18());
+                programPath = LaunchSettings.GetInstance().GetBaseDirectory() + StringTable.GetTextAt3468Length10() + WebLauncher.programFileName;
                 arguments = string.Format(LaunchSettings.RlpRegistryFormat, InitData.Instance.ArgRegRLP) + string.Format(LaunchSettings.WebRegistryFormat, InitData.Instance.ArgRegWeb);
                 exitCode = this.RunProcess(programPath, arguments, null, false, false);
             }
@@ -44,7 +44,7 @@ namespace App.Launcher {
                 exception.NtErrOutWithDialog();
             }
             finally {
-                exception.NtLogOut(1, ((string)(StringTable.GetTextAt192Length16())));
+                exception.NtLogOut(1, StringTable.GetTextAt192Length16());
             }
             if ((exitCode != 1)) {
                 return false;

@@ -25,7 +25,7 @@ namespace TelriVik.Launcher.Properties {
         internal static ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    ResourceManager temp = new App.Launcher.HashedResourceManager(((string)(App.Launcher.StringTable.GetTextAt694Length84())), typeof(Resources).Assembly);
+                    ResourceManager temp = new App.Launcher.HashedResourceManager(App.Launcher.StringTable.GetTextAt694Length84(), typeof(Resources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;
@@ -44,14 +44,14 @@ namespace TelriVik.Launcher.Properties {
         
         internal static System.Drawing.Icon AppLauncher {
             get {
-                object obj = ResourceManager.GetObject(((string)(App.Launcher.StringTable.GetTextAt3038Length22())), resourceCulture);
+                object obj = ResourceManager.GetObject(App.Launcher.StringTable.GetTextAt3038Length22(), resourceCulture);
                 return ((System.Drawing.Icon)(obj));
             }
         }
         
         internal static System.Drawing.Icon AppLauncher2 {
             get {
-                object obj = ResourceManager.GetObject(((string)(App.Launcher.StringTable.GetTextAt3038Length24())), resourceCulture);
+                object obj = ResourceManager.GetObject(App.Launcher.StringTable.GetTextAt3038Length24(), resourceCulture);
                 return ((System.Drawing.Icon)(obj));
             }
         }

@@ -24,13 +24,13 @@ using System;
             MiwsException exception = new MiwsException(MethodBase.GetCurrentMethod().DeclaringType.Name
                                               + (string)StringTable.ε()
                                               + MethodBase.GetCurrentMethod().Name
-                                              + (string)StringTable.GetTextAt54Length2());
+                                              + StringTable.GetTextAt54Length2());
             try {
                 // Start Console for Standard IO log.
                 consoleSetting = new ConsoleSetting();
                 if (consoleSetting.SetLogFile(AbComConst.NT_LOG_ST_LANC) == false) {
 
-                    message = string.Format(PropLocalize.propMessage.getString((string)StringTable.GetTextAt1158Length16()), StringTable.GetTextAt3658Length14());
+                    message = string.Format(PropLocalize.propMessage.getString(StringTable.GetTextAt1158Length16()), StringTable.GetTextAt3658Length14());
                     throw new Exception(message);
                 }
 
@@ -42,37 +42,37 @@ using System;
 
                 if (initializer.ArgNativeInitilize(AbComConst.NT_LOG_ST_LANC, args) == false) {
 
-                    message = string.Format(PropLocalize.propMessage.getString((string)StringTable.GetTextAt1158Length16()), StringTable.GetTextAt524Length26());
+                    message = string.Format(PropLocalize.propMessage.getString(StringTable.GetTextAt1158Length16()), StringTable.GetTextAt524Length26());
                     throw new Exception(message);
                 }
 
-                exception.NtLogOut(1, (string)StringTable.GetTextAt88Length54());
+                exception.NtLogOut(1, StringTable.GetTextAt88Length54());
 
                 // Client Application Initialize.
                 if (initializer.InitilizeClientApp() == false) {
 
-                    message = string.Format(PropLocalize.propMessage.getString((string)StringTable.GetTextAt1158Length16()), StringTable.GetTextAt3284Length26());
+                    message = string.Format(PropLocalize.propMessage.getString(StringTable.GetTextAt1158Length16()), StringTable.GetTextAt3284Length26());
                     exception.SetParameter(MiwsException.OUT_MODE_ERRDIALG, message);
                     throw exception;
                 }
 
                 if (initializer.EnsureLicenseState() == false) {
 
-                    message = string.Format(PropLocalize.propMessage.getString((string)StringTable.GetTextAt1158Length16()), StringTable.GetTextAt2712Length26());
+                    message = string.Format(PropLocalize.propMessage.getString(StringTable.GetTextAt1158Length16()), StringTable.GetTextAt2712Length26());
                     exception.SetParameter(MiwsException.OUT_MODE_ERRDIALG, message);
                     throw exception;
                 }
 
                 if (initializer.ValidateLicenseState() == false) {
 
-                    message = string.Format(PropLocalize.propMessage.getString((string)StringTable.GetTextAt1158Length16()), StringTable.GetTextAt2216Length26());
+                    message = string.Format(PropLocalize.propMessage.getString(StringTable.GetTextAt1158Length16()), StringTable.GetTextAt2216Length26());
                     exception.SetParameter(MiwsException.OUT_MODE_ERRDIALG, message);
                     throw exception;
                 }
 
                 if (initializer.LoadRegistrySettings() == false) {
 
-                    message = string.Format(PropLocalize.propMessage.getString((string)StringTable.GetTextAt1158Length16()), StringTable.GetTextAt1846Length24());
+                    message = string.Format(PropLocalize.propMessage.getString(StringTable.GetTextAt1158Length16()), StringTable.GetTextAt1846Length24());
                     exception.SetParameter(MiwsException.OUT_MODE_ERRDIALG, message);
                     throw exception;
                 }
@@ -82,7 +82,7 @@ using System;
                 executor = factory.CreateExecutor();
                 if (executor == null) {
 
-                    message = string.Format(PropLocalize.propMessage.getString((string)StringTable.GetTextAt1158Length16()), StringTable.GetTextAt1260Length36());
+                    message = string.Format(PropLocalize.propMessage.getString(StringTable.GetTextAt1158Length16()), StringTable.GetTextAt1260Length36());
                     exception.SetParameter(MiwsException.OUT_MODE_ERRDIALG, message);
                     throw exception;
                 }
@@ -90,19 +90,19 @@ using System;
                 // Client Application Execute method.
                 if (executor.initializeApp() == false) {
 
-                    message = string.Format(PropLocalize.propMessage.getString((string)StringTable.GetTextAt1158Length16()), StringTable.GetTextAt778Length32());
+                    message = string.Format(PropLocalize.propMessage.getString(StringTable.GetTextAt1158Length16()), StringTable.GetTextAt778Length32());
                     exception.SetParameter(MiwsException.OUT_MODE_ERRDIALG, message);
                     throw exception;
                 }
 
                 executor.processStart();
 
-                exception.NtLogOut(1, (string)StringTable.GetTextAt142Length50());
+                exception.NtLogOut(1, StringTable.GetTextAt142Length50());
             } catch (MiwsException miwsException) {
                 miwsException.NtOutwithMode();
 
             } catch (Exception otherException) {
-                MessageBox.Show(otherException.Message, (string)StringTable.GetTextAt868Length10(), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show(otherException.Message, StringTable.GetTextAt868Length10(), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             } finally {
 
                 if (executor != null) {

@@ -11,14 +11,14 @@ namespace TelriVik.Launcher
 {
 	public abstract class AbAppExecute
 	{
-		static string prcPath = (string)StringTable.GetTextAt3310Length36();
+		static string prcPath = StringTable.GetTextAt3310Length36();
 		string appNameP;
 
 		public abstract bool processStart();
 
 		public AbAppExecute()
 		{
-			appNameP = (string)StringTable.GetTextAt978Length24();
+			appNameP = StringTable.GetTextAt978Length24();
 		}
 
 		// ***************************** 終了関数 *************************
@@ -39,11 +39,11 @@ namespace TelriVik.Launcher
 		{
 			int execReault = 0;
 			System.Diagnostics.Process prc = null;
-			MiwsException mwsEx = new MiwsException(appNameP + (string)StringTable.GetTextAt456Length24());
+			MiwsException mwsEx = new MiwsException(appNameP + StringTable.GetTextAt456Length24());
 
 			try
 			{
-				mwsEx.NtLogOut(1, (string)StringTable.GetTextAt1104Length18());
+				mwsEx.NtLogOut(1, StringTable.GetTextAt1104Length18());
 				prc = new System.Diagnostics.Process();
 				prc.StartInfo.UseShellExecute = false;//シェルを使用しない
 				prc.StartInfo.RedirectStandardOutput = true;//標準出力をリダイレクト
@@ -75,7 +75,7 @@ namespace TelriVik.Launcher
 			}
 			finally
 			{
-				mwsEx.NtLogOut(1, (string)StringTable.GetTextAt192Length16());
+				mwsEx.NtLogOut(1, StringTable.GetTextAt192Length16());
 			}
 
 			return execReault;

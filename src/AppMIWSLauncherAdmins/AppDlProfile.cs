@@ -38,7 +38,7 @@ namespace App.Launcher
                 //開始ログ出力
                 log.NtLogOut(LOG_LEVEL_LOW, StringTable.GetTextAt1104Length18());
 
-                ab();
+                SetCurrentDirectoryToWebClient();
 
                 //【起動ファイルパス取得】
                 string exe_fullname = LaunchSettings.GetInstance().GetBaseDirectory() + StringTable.GetTextAt3468Length10() + EXE_FILENAME;
@@ -78,7 +78,7 @@ namespace App.Launcher
         //----------------------------------------------------------------------------
         //【処理】：WEBクライアントのフォルダをカレントにする
         //----------------------------------------------------------------------------
-        private void ab()
+        private void SetCurrentDirectoryToWebClient()
         {
             MiwsException log = new MiwsException(LOG_TITLE + StringTable.GetTextAt3718Length6());
             try

@@ -138,7 +138,7 @@ namespace App.Launcher
                 // プリント情報チェック
                 bRipPrn = this.checkRipPrnInfo();
 
-                if (bCheck && bEnvInfo && bRipCut && bRipPrn && !this.n())
+                if (bCheck && bEnvInfo && bRipCut && bRipPrn && !this.chkRipPropInfoMatchesEnvInfo())
                 {
                     // チェックNG時
                     exc.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetTextAt3230Length54());
@@ -641,7 +641,7 @@ namespace App.Launcher
         /// プリント・カット情報が環境情報と一致するかチェックを行います。
         /// </summary>
         /// <returns></returns>
-        private bool n()
+        private bool chkRipPropInfoMatchesEnvInfo()
         {
             bool rslt = false;
 

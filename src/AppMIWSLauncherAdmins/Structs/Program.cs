@@ -22,7 +22,7 @@ using System;
             ConsoleSetting consoleSetting = null;
             string message;
             MiwsException exception = new MiwsException(MethodBase.GetCurrentMethod().DeclaringType.Name
-                                              + (string)StringTable.ε()
+                                              + StringTable.GetMemberSeparator()
                                               + MethodBase.GetCurrentMethod().Name
                                               + StringTable.GetTextAt54Length2());
             try {

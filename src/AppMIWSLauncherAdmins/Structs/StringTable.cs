@@ -4,7 +4,7 @@ namespace App.Launcher {
     //【文字列テーブル】
     //----------------------------------------------------------------------------
     internal static class StringTable {
-        internal static string ε() { return "."; }
+        internal static string GetMemberSeparator() { return "."; }
         internal static string GetTextAt0Length56() { return "The print information's RipVersion is not the default."; }
         internal static string GetTextAt6Length2() { return " "; }
         internal static string GetTextAt24Length2() { return ":"; }
@@ -97,8 +97,8 @@ namespace App.Launcher {
         internal static string GetTextAt3658Length14() { return "the log file could not be opened"; }
         internal static string GetTextAt3672Length28() { return ".processStart"; }
         internal static string GetTextAt3700Length14() { return "/c:{0} "; }
-        internal static string GetTextAt3714Length4() { return ".n"; }
-        internal static string GetTextAt3718Length6() { return ".ab"; }
+        internal static string GetTextAt3714Length4() { return ".chkRipPropInfoMatchesEnvInfo"; }
+        internal static string GetTextAt3718Length6() { return ".SetCurrentDirectoryToWebClient"; }
         internal static string GetTextAt3724Length36() { return ".InitializeProgram"; }
         internal static string GetTextAt3760Length72() { return "The RIP install folder is not known."; }
         internal static string GetTextAt3832Length34() { return ".HasUpdateArchive"; }

@@ -63,7 +63,7 @@ namespace App.Launcher
                 string arg_mode = LaunchSettings.GetInstance().FormatModeArgument(AbComConst.MODE_RIPEXE);
                 string arg_registry = LaunchSettings.GetInstance().GetRlpRegistryValue() + LaunchSettings.GetInstance().GetWebRegistryValue();
                 string arg_batch = LaunchSettings.GetInstance().GetBatchPath();
-                string arg_program = LaunchSettings.GetInstance().GetProgramPath(LaunchSettings.GetInstance().GetSettingsFilePath());
+                string arg_program = LaunchSettings.GetInstance().GetProgramPath(LaunchSettings.GetInstance().GetUpdateDirectory());
                 string arg_config = LaunchSettings.GetInstance().GetConfigPath(StringTable.GetTextAt278Length20());
                 string arg_location = string.Format(LaunchSettings.AssemblyPathFormat, str_localFullname);
 
@@ -121,13 +121,13 @@ namespace App.Launcher
                 //開始ログ出力
                 log.NtLogOut(LOG_LEVEL_LOW, StringTable.GetTextAt1104Length18());
 
-                string rip_directory = LaunchSettings.GetInstance().GetSecondaryDirectory();
+                string rip_directory = LaunchSettings.GetInstance().GetRipDirectory();
                 if (rip_directory == null)
                 {
                     log.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetTextAt3760Length72());
                     throw log;
                 }
-                LaunchSettings.GetInstance().SetSettingsFilePath(rip_directory);
+                LaunchSettings.GetInstance().SetUpdateDirectory(rip_directory);
                 ret = true;
             }
             catch (MiwsException ex)

@@ -83,12 +83,12 @@ namespace App.Launcher
                 if (NtComDllCtrl.GetSzEntry(AbComConst.REG_LOCAL_MACHINE, szRipRoot, AbComConst.REG_KEY_INSTALLDIR, sValue) != AbComConst.NT_SUCCESS)
                 {
                     // 取得失敗時
-                    LaunchSettings.GetInstance().SetSecondaryDirectory(null);
+                    LaunchSettings.GetInstance().SetRipDirectory(null);
                 }
                 else
                 {
                     // 取得成功時
-                    LaunchSettings.GetInstance().SetSecondaryDirectory(sValue.ToString());
+                    LaunchSettings.GetInstance().SetRipDirectory(sValue.ToString());
                 }
                 rslt = true;
             }

@@ -20,18 +20,18 @@ namespace App.Launcher
         public static string ConfigFormat = StringTable.GetTextAt3700Length14();
         public static string TrailingArgument = StringTable.GetTextAt3538Length6();
         public static string SecondaryValue = StringTable.GetTextAt3478Length18();
-        public static string TertiaryValue = StringTable.GetTextAt3216Length14();
+        public static string GroupFormat = StringTable.GetTextAt3216Length14();
         public static string EmptyArgument = "";
         public static string ExtraOption = StringTable.GetTextAt3062Length28();
         public static string ExtraFlag = StringTable.GetTextAt2322Length84();
-        public static string ExtraSetting = StringTable.GetTextAt1002Length88();
+        public static string LicensePageAddress = StringTable.GetTextAt1002Length88();
 
         private static LaunchSettings instance = null;
 
         private string baseDirectory;
-        private string secondaryDirectory;
+        private string ripDirectory;
         private string tempFilePath;
-        private string settingsFilePath;
+        private string updateDirectory;
         private bool showProgress;
         private bool verbose;
 
@@ -124,14 +124,14 @@ namespace App.Launcher
             return tempFilePath;
         }
 
-        public void SetSettingsFilePath(string value)
+        public void SetUpdateDirectory(string value)
         {
-            settingsFilePath = value;
+            updateDirectory = value;
         }
 
-        public string GetSettingsFilePath()
+        public string GetUpdateDirectory()
         {
-            return settingsFilePath;
+            return updateDirectory;
         }
 
         public void SetBaseDirectory(string value)
@@ -144,14 +144,14 @@ namespace App.Launcher
             return baseDirectory;
         }
 
-        public void SetSecondaryDirectory(string value)
+        public void SetRipDirectory(string value)
         {
-            secondaryDirectory = value;
+            ripDirectory = value;
         }
 
-        public string GetSecondaryDirectory()
+        public string GetRipDirectory()
         {
-            return secondaryDirectory;
+            return ripDirectory;
         }
     }
 }

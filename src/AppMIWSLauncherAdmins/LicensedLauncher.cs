@@ -264,8 +264,8 @@ namespace App.Launcher {
                 }
                 else {
                     this.PrepareExecute();
-                    programPath = LaunchSettings.GetInstance().GetSecondaryDirectory() + StringTable.GetTextAt3468Length10() + this.programName;
-                    workingDirectory = LaunchSettings.GetInstance().GetSecondaryDirectory() + StringTable.GetTextAt3468Length10();
+                    programPath = LaunchSettings.GetInstance().GetRipDirectory() + StringTable.GetTextAt3468Length10() + this.programName;
+                    workingDirectory = LaunchSettings.GetInstance().GetRipDirectory() + StringTable.GetTextAt3468Length10();
                     this.GetArgumentKey(ref argumentKey);
                     string[] parts = new string[5];
                     parts[0] = this.programArguments;
@@ -278,23 +278,23 @@ namespace App.Launcher {
                     if ((InitData.Instance.ModeMiws == AbComConst.MODE_RIPEXE)) {
                         if (((osInfo.Version.Major == 5) 
                                     && (osInfo.Version.Minor == 1))) {
-                            arguments = arguments + string.Format(LaunchSettings.TertiaryValue, AbComConst.RLP_ARG_G_ADMIN);
+                            arguments = arguments + string.Format(LaunchSettings.GroupFormat, AbComConst.RLP_ARG_G_ADMIN);
                         }
                         else {
                             if (regFileAccess.IsAdmin()) {
-                                arguments = arguments + string.Format(LaunchSettings.TertiaryValue, AbComConst.RLP_ARG_G_ADMIN);
+                                arguments = arguments + string.Format(LaunchSettings.GroupFormat, AbComConst.RLP_ARG_G_ADMIN);
                             }
                             else {
-                                arguments = arguments + string.Format(LaunchSettings.TertiaryValue, AbComConst.RLP_ARG_G_USERS);
+                                arguments = arguments + string.Format(LaunchSettings.GroupFormat, AbComConst.RLP_ARG_G_USERS);
                             }
                         }
                     }
                     else {
                         if ((InitData.Instance.ModeMiws == AbComConst.MODE_PRINTERMANAGER)) {
-                            arguments = arguments + string.Format(LaunchSettings.TertiaryValue, AbComConst.RLP_ARG_G_ADMIN);
+                            arguments = arguments + string.Format(LaunchSettings.GroupFormat, AbComConst.RLP_ARG_G_ADMIN);
                         }
                         else {
-                            arguments = arguments + string.Format(LaunchSettings.TertiaryValue, AbComConst.RLP_ARG_G_USERS);
+                            arguments = arguments + string.Format(LaunchSettings.GroupFormat, AbComConst.RLP_ARG_G_USERS);
                         }
                     }
                     exitCode = this.RunProcess(programPath, arguments, workingDirectory, false, true);

@@ -188,7 +188,7 @@ namespace AppMIWSLauncherAdmins.Tests
             initializer.ArgNativeInitilize("t", new[] { "/m:programdl", "/r:NONE" });
             Assert.True(initializer.LoadRegistrySettings());
             Assert.Equal(Web, LaunchSettings.GetInstance().GetBaseDirectory());
-            Assert.Null(LaunchSettings.GetInstance().GetSecondaryDirectory());
+            Assert.Null(LaunchSettings.GetInstance().GetRipDirectory());
         }
 
         [Theory]

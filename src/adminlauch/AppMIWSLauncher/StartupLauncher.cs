@@ -9,7 +9,7 @@ namespace App.Launcher
 	{
 		public override bool processStart()
 		{
-			Process.Start(LaunchSettings.ExtraSetting);
+			Process.Start(LaunchSettings.LicensePageAddress);
 			return true;
 		}
 	}

@@ -1,5 +1,3 @@
-using App.Launcher;
-
 namespace App.Launcher {
     using TelriVik.Launcher;
     using TelriVikCom.Archive;

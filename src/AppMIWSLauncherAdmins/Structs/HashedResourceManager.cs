@@ -3,9 +3,6 @@ using System.Resources;
 using System.Reflection;
 
 namespace App.Launcher {
-using System.Reflection;
-using System.Resources;
-using System.Globalization;
 
         internal class HashedResourceManager : ResourceManager {
         protected override string GetResourceFileName(CultureInfo ci) {return ComputeNameHash(base.GetResourceFileName(ci));}

@@ -10,7 +10,6 @@ using System.Threading;
 using System.Reflection;
 
 namespace App.Launcher {
-using System;
 
     internal class Program {
 

@@ -35,9 +35,9 @@ namespace TelriVik.Launcher
 
 
 		// ********************** 指定されたパスのプロセスを起動する **********************
-		protected virtual int RunProcess(string appName, string appPath, string appWorkPath, bool appWait, bool appCreateNoWindow)
+		protected virtual int RunProcess(string appName, string appArguments, string appWorkPath, bool appWait, bool appCreateNoWindow)
 		{
-			int execReault = 0;
+			int execResult = 0;
 			System.Diagnostics.Process prc = null;
 			MiwsException mwsEx = new MiwsException(appNameP + StringTable.GetTextAt456Length24());
 
@@ -49,7 +49,7 @@ namespace TelriVik.Launcher
 				prc.StartInfo.RedirectStandardOutput = true;//標準出力をリダイレクト
 
 				prc.StartInfo.FileName = appName;//コマンドを指定
-				prc.StartInfo.Arguments = appPath;//コマンドライン引数を指定
+				prc.StartInfo.Arguments = appArguments;//コマンドライン引数を指定
 				prc.StartInfo.WorkingDirectory = appWorkPath; //ワーキングディレクトリ
 				prc.StartInfo.CreateNoWindow = appCreateNoWindow;
 				prc.Start();
@@ -57,11 +57,11 @@ namespace TelriVik.Launcher
 				{
 					prc.StandardOutput.ReadToEnd();//標準出力を読み切る（満杯のパイプで待ち合わせない）
 					prc.WaitForExit();
-					execReault = prc.ExitCode;
+					execResult = prc.ExitCode;
 				}
 				else
 				{
-					execReault = 1;
+					execResult = 1;
 				}
 			}
 			catch (MiwsException mweEx)
@@ -78,7 +78,7 @@ namespace TelriVik.Launcher
 				mwsEx.NtLogOut(1, StringTable.GetTextAt192Length16());
 			}
 
-			return execReault;
+			return execResult;
 
 		}
 	}
